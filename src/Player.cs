@@ -109,7 +109,7 @@ public class Player : MonoBehaviour
 
         if (!controller.isGrounded)
         {
-            controller.Move(Vector3.down);
+            controller.Move(Physics.gravity * Time.deltaTime);
         }
 
         anim.SetFloat("Speed", speed);

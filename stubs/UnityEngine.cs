@@ -151,6 +151,11 @@ public static class Application
     public static void Quit() => quitRequested = true;
 }
 
+public static class Physics
+{
+    public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+}
+
 public static class Time
 {
     public static float deltaTime = 0.02f;

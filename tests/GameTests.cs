@@ -155,7 +155,7 @@ public class GameTests
         Assert.Equal(1.5f, Animator().floats["Speed"]);
         Get<CharacterController>("Player").isGrounded = false;
         Run("frames 1");
-        Assert.Equal(start.y - 1, player.position.y, 3);
+        Assert.Equal(start.y + Physics.gravity.y * Time.deltaTime, player.position.y, 3);
     }
 
     [Fact]
