@@ -205,7 +205,6 @@ public record struct Vector3(float x, float y, float z)
     public static Vector3 forward => new Vector3(0, 0, 1);
     public static Vector3 right => new Vector3(1, 0, 0);
     public static Vector3 up => new Vector3(0, 1, 0);
-    public static Vector3 down => new Vector3(0, -1, 0);
     public Vector3 normalized => N.Vector3.Normalize(this);
 
     public override string ToString() => $"({x:F2}, {y:F2}, {z:F2})";
