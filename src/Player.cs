@@ -98,8 +98,7 @@ public class Player : MonoBehaviour
             }
 
             _rotation = Quaternion.LookRotation(targetDirection, Vector3.up);
-            Vector3 tDirection = targetDirection.normalized;
-            _rotation = Quaternion.LookRotation(tDirection);
+            _rotation = Quaternion.LookRotation(targetDirection.normalized);
 
             transform.rotation = Quaternion.Slerp(transform.rotation, _rotation, rotationSpeed * Time.deltaTime);
             // Moves along the current facing, not the input direction, so the path curves while
@@ -135,9 +134,7 @@ public class Player : MonoBehaviour
 
             Vector3 right = tpCamera.transform.TransformDirection(Vector3.right);
 
-            Vector3 tDirection = input.x * right + input.y * forward;
-
-            return tDirection;
+            return input.x * right + input.y * forward;
         }
     }
 
